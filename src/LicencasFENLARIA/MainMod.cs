@@ -10,7 +10,6 @@ using System.Drawing;
 using Aladdin.HASP;
 
 using WinJalridorLib;
-using Infragistics.Win.UltraWinGrid;
 
 namespace LicencasFENLARIA
 {
@@ -38,7 +37,7 @@ namespace LicencasFENLARIA
 		internal static void InicializaImagensAplicacoes()
 		{
 			try {
-				SqlCeConnection conn = new SqlCeConnection(connLocal);
+				SqlCeConnection conn = new SqlCeConnection(get_connLocal());
 				conn.Open();
 				SqlCeCommand qCmd = new SqlCeCommand("Select count(*) as conta from AplicacoesIcons", conn);
 				int default_ = (int)qCmd.ExecuteScalar();
@@ -71,7 +70,7 @@ namespace LicencasFENLARIA
 		}
 		internal static void CarregaIconsToImageList(ImageList list)
 		{
-			SqlCeConnection conn = new SqlCeConnection(connLocal);
+			SqlCeConnection conn = new SqlCeConnection(get_connLocal());
 			conn.Open();
 			// The empty key and "POSTO" are added before the stored icons, so they exist even when
 			// the table is empty.
@@ -97,7 +96,7 @@ namespace LicencasFENLARIA
 		/// </summary>
 		internal static void ActLista(DataSet lista)
 		{
-			SqlCeConnection conn = new SqlCeConnection(connLocal);
+			SqlCeConnection conn = new SqlCeConnection(get_connLocal());
 			conn.Open();
 			SqlCeCommand qCmd = new SqlCeCommand();
 			qCmd.Connection = conn;

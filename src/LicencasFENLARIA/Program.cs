@@ -7,6 +7,14 @@ namespace LicencasFENLARIA
 {
     static partial class MainMod
     {
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new formLicencasFENLARIA());
+        }
+
         /// <summary>
         /// Uses SQLServer, SQLLogin and SQLPassword as they stand, so LoadConfigura must run first
         /// or they keep their previous values.
@@ -18,6 +26,18 @@ namespace LicencasFENLARIA
         internal static string get_connLocal()
         {
             return string.Format("Data Source={0}\\{1};", PathLocalFiles, DatabaseName);
+        }
+
+        /// <summary>
+        /// The applications' icons that ship with the program (ImagensAplicacoes.xml, a DataSet
+        /// written with its schema).
+        /// </summary>
+        internal static string ImagensAplicacoesXML()
+        {
+            using (StreamReader leitor = new StreamReader(typeof(MainMod).Assembly.GetManifestResourceStream("LicencasFENLARIA.ImagensAplicacoes.xml")))
+            {
+                return leitor.ReadToEnd();
+            }
         }
 
         /// <summary>

@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.ServiceProcess;
-using Base6408;
-using Infragistics.Win;
 using System.Data.SqlServerCe;
 using System.Web;
 

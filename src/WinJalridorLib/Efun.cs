@@ -12,8 +12,6 @@ using System.CodeDom.Compiler;
 using System.Drawing;
 using System.Windows.Forms;
 
-// Infragistics
-using Infragistics.Win.UltraWinGrid;
 
 using System.Security.Cryptography;
 
