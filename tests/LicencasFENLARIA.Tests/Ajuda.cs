@@ -111,6 +111,29 @@ namespace LicencasFENLARIA.Tests
             return string.Format("<Licenca><id>{0}</id><ver>{1}</ver><data>{2}</data></Licenca>", haspId, versao, Efun.EncryptData(xml, haspId + "475869"));
         }
 
+        /// <summary>The SQL Server stand-in on a port of its own, with a new folder of databases.</summary>
+        public static SqlServerStub.Servidor ServidorSql(int porta)
+        {
+            SqlServerStub.Servidor servidor = new SqlServerStub.Servidor(porta, Path.Combine(Path.GetTempPath(), "LicencasTestes", Guid.NewGuid().ToString("N")));
+            servidor.Inicia();
+            MainMod.SQLServer = "127.0.0.1," + porta;
+            MainMod.SQLLogin = "sa";
+            MainMod.SQLPassword = "x";
+            return servidor;
+        }
+
+        /// <summary>A workstation's temporary table in tempdb, named as SQL Server names it.</summary>
+        public static void PostoOnline(string aplicacao, DateTime entrada, string maquina)
+        {
+            using (System.Data.SqlClient.SqlConnection cn = new System.Data.SqlClient.SqlConnection(MainMod.get_connTempDB()))
+            {
+                cn.Open();
+                System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("insert into sysobjects (name) values (@nome)", cn);
+                cmd.Parameters.AddWithValue("@nome", (aplicacao + entrada.ToString("yyyyMMddHHmmss") + maquina).PadRight(116, '_') + "00000000001A");
+                cmd.ExecuteNonQuery();
+            }
+        }
+
         public static string LicencaFicheiro(string conteudo)
         {
             string ficheiro = Path.Combine(MainMod.PathLocalFiles, Guid.NewGuid().ToString("N") + ".dat");
