@@ -81,6 +81,7 @@ namespace wsLicencasStub
                         xml.WriteStartElement("soap", "Fault", Soap);
                         xml.WriteElementString("faultcode", "soap:Server");
                         xml.WriteElementString("faultstring", "O servidor de licenças recusou o pedido (" + accao + ").");
+                        xml.WriteElementString("detail", "");
                         xml.WriteEndElement();
                     }
                     xml.WriteEndElement();

@@ -34,7 +34,12 @@ namespace LicencasFENLARIA.Tests
 
         public static T Campo<T>(object o, string nome)
         {
-            return (T)o.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+            Type tipo = o.GetType();
+            while (tipo.GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+            {
+                tipo = tipo.BaseType;
+            }
+            return (T)tipo.GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
         public static void Chama(object o, string metodo)
