@@ -205,7 +205,7 @@ namespace WinJalridorLib
                 if (tmpretorno == "Monday") { tmpretorno = "Segunda-feira"; }
                 if (tmpretorno == "Wednesday") { tmpretorno = "Quarta-feira"; }
                 if (tmpretorno == "Thursday") { tmpretorno = "Quinta-feira"; }
-                if (tmpretorno == "Friday") { tmpretorno = "Sexta_feira"; }
+                if (tmpretorno == "Friday") { tmpretorno = "Sexta-feira"; }
                 if (tmpretorno == "Saturday") { tmpretorno = "Sábado"; }
                 if (tmpretorno == "Sunday") { tmpretorno = "Domingo"; }
 
