@@ -288,7 +288,7 @@ namespace SqlServerStub
                 int pos = BitConverter.ToInt32(msg, 0);
                 int tamanhoNome = BitConverter.ToUInt16(msg, pos);
                 pos += 2;
-                string procedimento = "sp_executesql";
+                string procedimento;
                 if (tamanhoNome == 0xFFFF)
                 {
                     procedimento = BitConverter.ToUInt16(msg, pos) == 10 ? "sp_executesql" : "#" + BitConverter.ToUInt16(msg, pos);
