@@ -149,6 +149,8 @@ namespace LicencasFENLARIA
             // The HASP session is closed and disposed before the form closes.
             LicencasFENLARIA.MainMod.hasp.Logout();
             LicencasFENLARIA.MainMod.hasp.Dispose();
+            // Mono's NotifyIcon does not join the form's components, so the form would not dispose it.
+            notifyIcon1.Dispose();
 
             Close();
         }

@@ -75,6 +75,7 @@ namespace LicencasFENLARIA.Tests
                 Assert.Equal("Instalar Licença", titulo);
 
                 Ajuda.Chama(f, "sairToolStripMenuItem_Click");
+                Assert.Null(Ajuda.Campo<NotifyIcon>(f, "notifyIcon1").Icon);
             }
         }
 
