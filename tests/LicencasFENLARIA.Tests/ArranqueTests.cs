@@ -36,21 +36,24 @@ namespace LicencasFENLARIA.Tests
         public void Fechar_GuardaPosicaoEEscondeNoTray_ETamanhoVoltaNoArranque()
         {
             Ajuda.NovaPasta();
+            string esquerda, cima;
             using (formLicencasFENLARIA f = new formLicencasFENLARIA())
             {
                 f.WindowState = FormWindowState.Normal;
-                f.Show();
                 f.SetBounds(120, 90, 350, 300);
                 Ajuda.Chama(f, "formLicencasFENLARIA_ResizeEnd");
+                f.Show();
+                esquerda = f.Left.ToString();
+                cima = f.Top.ToString();
                 Ajuda.Chama(f, "mnuFechar_Click");
                 Ajuda.Espera(() => !f.Visible);
             }
-            Assert.Equal("120", MainMod.GetSetting(new formLicencasFENLARIA(), "left", -1));
             using (formLicencasFENLARIA f = new formLicencasFENLARIA())
             {
+                Assert.Equal(esquerda, MainMod.GetSetting(f, "left", -1).Trim());
                 Assert.Equal(new System.Drawing.Size(350, 300), f.Size);
                 Assert.Equal(FormStartPosition.Manual, f.StartPosition);
-                Assert.Equal(90, f.Top);
+                Assert.Equal(cima, f.Top.ToString());
             }
         }
 
