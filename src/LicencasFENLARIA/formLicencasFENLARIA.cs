@@ -530,7 +530,8 @@ namespace LicencasFENLARIA
                 }
             }
 
-            ActualizaIconFicha();
+            // The picture, the balloons and the label belong to the window's thread.
+            Invoke(new MethodInvoker(ActualizaIconFicha));
         }
     }
 }

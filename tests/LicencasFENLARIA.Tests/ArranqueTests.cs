@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -64,13 +65,15 @@ namespace LicencasFENLARIA.Tests
             MainMod.currentHaspID_Ficha = "ANTERIOR";
             using (formLicencasFENLARIA f = new formLicencasFENLARIA())
             {
-                Ajuda.Chama(f, "formLicencasFENLARIA_Load");
+                f.Show();
                 Ajuda.Chama(f, "timerFicha_Tick");
                 System.ComponentModel.BackgroundWorker worker = Ajuda.Campo<System.ComponentModel.BackgroundWorker>(f, "backgroundWorker1");
                 Ajuda.Espera(() => !worker.IsBusy);
                 Assert.Equal("", MainMod.currentHaspID_Ficha);
                 Assert.False(MainMod.LastState_Ficha);
                 Assert.NotNull(Ajuda.Campo<PictureBox>(f, "picHasp").Image);
+                // The balloon belongs to the window's thread, whose message loop paints and closes it.
+                Assert.Contains(Application.OpenForms.Cast<Form>(), j => j.GetType().Name == "BalloonWindow" && !j.InvokeRequired);
 
                 string titulo = null;
                 Ajuda.AoAbrir("MessageBoxForm", m => { titulo = m.Text; m.Close(); });
