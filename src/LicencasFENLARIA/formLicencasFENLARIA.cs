@@ -168,6 +168,13 @@ namespace LicencasFENLARIA
             {
                 Hide();
             }
+            // Under Mono, Show() in notifyIcon1_DoubleClick still reads the minimized state until the
+            // window manager has restored the window, so the form is hidden again; the window
+            // manager's restore then resizes it here.
+            else if (!Visible)
+            {
+                Show();
+            }
         }
 
 

@@ -34,7 +34,7 @@ namespace LicencasFENLARIA.Tests
         }
     
         [Fact]
-        public void Fechar_GuardaPosicaoEEscondeNoTray_ETamanhoVoltaNoArranque()
+        public void Fechar_GuardaPosicaoEEscondeNoTray_DuploCliqueRestaura_ETamanhoVoltaNoArranque()
         {
             Ajuda.NovaPasta();
             string esquerda, cima;
@@ -48,6 +48,9 @@ namespace LicencasFENLARIA.Tests
                 cima = f.Top.ToString();
                 Ajuda.Chama(f, "mnuFechar_Click");
                 Ajuda.Espera(() => !f.Visible);
+
+                Ajuda.Chama(f, "notifyIcon1_DoubleClick");
+                Ajuda.Espera(() => f.Visible && f.WindowState == FormWindowState.Normal);
             }
             using (formLicencasFENLARIA f = new formLicencasFENLARIA())
             {
