@@ -98,6 +98,13 @@ namespace WinJalridorLib
 				butOpcao.Click += new EventHandler(butOpcao_Click);
 				panelOpcoes.Controls.Add(butOpcao);
 			}
+			// Options that don't fit in one row wrap onto more: the panel and the form grow to show them all.
+			int alturaOpcoes = panelOpcoes.GetPreferredSize(new Size(panelOpcoes.Width, 0)).Height;
+			if (alturaOpcoes > panelOpcoes.Height)
+			{
+				Height += alturaOpcoes - panelOpcoes.Height;
+				panelOpcoes.Height = alturaOpcoes;
+			}
 
 			ShowDialog();
 			return opcaoEscolhida;

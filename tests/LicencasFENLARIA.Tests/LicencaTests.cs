@@ -71,6 +71,24 @@ namespace LicencasFENLARIA.Tests
 
             Ajuda.AoAbrir("formAlert", f => f.Close());
             Assert.Equal(0, Efun.Alert("Sair?", "Teste", "Não", "Sim"));
+
+            // Three options at the default width: the message and every button are shown whole.
+            string cortados = "";
+            Ajuda.AoAbrir("formAlert", f =>
+            {
+                FlowLayoutPanel painel = Ajuda.Campo<FlowLayoutPanel>(f, "panelOpcoes");
+                cortados = Ajuda.Campo<Label>(f, "lblMensagem").Height < 40 ? "mensagem; " : "";
+                foreach (Button b in painel.Controls)
+                {
+                    if (!b.Visible || !painel.ClientRectangle.Contains(b.Bounds) || !f.ClientRectangle.Contains(painel.Bounds))
+                    {
+                        cortados += b.Text + "; ";
+                    }
+                }
+                Ajuda.RespondeAlert(1);
+            });
+            Assert.Equal(1, Efun.Alert("<b><center>Guardar as alterações?", "Documento", "Cancelar", "Não", "Sim"));
+            Assert.Equal("", cortados);
         }
 
         [Fact]
