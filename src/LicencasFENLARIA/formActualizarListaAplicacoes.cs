@@ -185,6 +185,11 @@ namespace LicencasFENLARIA {
         }
 
         private void w_AplicacoesImagensCompleted(object sender, AplicacoesImagensCompletedEventArgs e) {
+            if (e.Error != null) {
+                pgBar.Visible = false;
+                Efun.MsgBox(e.Error.Message, "Actualizar Lista Aplicações", "error");
+                return;
+            }
             System.Data.DataSet resultado = e.Result;
             MainMod.ActLista(resultado);
             pgBar.Visible = false;

@@ -198,7 +198,12 @@ namespace LicencasFENLARIA
 		void w_LicencasCompleted(object sender, LicencasCompletedEventArgs e)
 		{
 			pgBar.Visible = false;
-			// e.Result throws if the web call failed.
+			// e.Result throws if the web call failed, so the error is shown instead.
+			if (e.Error != null)
+			{
+				WinJalridorLib.Efun.MsgBox(e.Error.Message, "Instalar Licença", "error");
+				return;
+			}
 			formInstalarLicencaInternet frm = new formInstalarLicencaInternet(e.Result);
 			DialogResult resultado = frm.ShowDialog();
 			if (resultado == DialogResult.OK)

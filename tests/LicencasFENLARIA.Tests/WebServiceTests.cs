@@ -25,7 +25,7 @@ namespace LicencasFENLARIA.Tests
         }
 
         [Fact]
-        public void ActualizarListaPorInternet_PoeAsAplicacoesDoServico()
+        public void ActualizarListaPorInternet_PoeAsAplicacoesDoServico_SemServicoMostraOErro()
         {
             using (formActualizarListaAplicacoes f = new formActualizarListaAplicacoes())
             {
@@ -35,6 +35,20 @@ namespace LicencasFENLARIA.Tests
                 Ajuda.Espera(() => f.DialogResult == DialogResult.OK);
             }
             Assert.Equal(1, Ajuda.Escalar("select count(*) from AplicacoesIcons where appid = 'APL002'"));
+
+            // Nothing answers at this address: the error is shown, the marquee hidden and the dialog stays open.
+            Properties.Settings.Default["LicencasFENLARIA_JALRIDORWebService_Service"] = "http://localhost:12142/wsLicencas/wsLicencas.asmx";
+            using (formActualizarListaAplicacoes f = new formActualizarListaAplicacoes())
+            {
+                Ajuda.Chama(f, "formActualizarListaAplicacoes_Load");
+                string titulo = null;
+                Ajuda.AoAbrir("MessageBoxForm", m => { titulo = m.Text; m.Close(); });
+                Ajuda.Chama(f, "butInstalar_Click");
+                Ajuda.Espera(() => titulo != null);
+                Assert.Equal("Actualizar Lista Aplicações", titulo);
+                Assert.False(Ajuda.Campo<ToolStripProgressBar>(f, "pgBar").Available);
+                Assert.Equal(DialogResult.None, f.DialogResult);
+            }
         }
 
         [Fact]
@@ -69,9 +83,13 @@ namespace LicencasFENLARIA.Tests
             {
                 Ajuda.Chama(f, "formInstalarLicenca_Load");
                 Ajuda.Campo<RadioButton>(f, "optInternet").Checked = true;
+                string titulo = null;
+                Ajuda.AoAbrir("MessageBoxForm", m => { titulo = m.Text; m.Close(); });
                 Ajuda.Chama(f, "butInstalar_Click");
                 ToolStripProgressBar progresso = Ajuda.Campo<ToolStripProgressBar>(f, "pgBar");
-                Ajuda.Espera(() => !progresso.Available);
+                Ajuda.Espera(() => titulo != null);
+                Assert.Equal("Instalar Licença", titulo);
+                Assert.False(progresso.Available);
             }
             Assert.Throws<SoapException>(() => new JALRIDORWebService.wsLicencas().Licencas("ABC123", 0));
 
