@@ -533,11 +533,11 @@ namespace LicencasFENLARIA
             {
                 if (MainMod.HaspLogin())
                 {
-                    LoadLic();
+                    Invoke(new MethodInvoker(LoadLic));
                 }
             }
 
-            // The picture, the balloons and the label belong to the window's thread.
+            // The tree, the picture, the balloons and the label belong to the window's thread.
             Invoke(new MethodInvoker(ActualizaIconFicha));
         }
     }
