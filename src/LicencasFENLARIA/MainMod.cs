@@ -100,25 +100,29 @@ namespace LicencasFENLARIA
 			conn.Open();
 			SqlCeCommand qCmd = new SqlCeCommand();
 			qCmd.Connection = conn;
-			foreach (DataRow row in lista.Tables[0].Rows) {
-				string appid = row["appid"].ToString();
-				// The count query needs only @appid. @icon is added afterwards, so clearing keeps
-				// a single @icon on the reused command.
-				qCmd.Parameters.Clear();
-				qCmd.CommandText = "Select count(numregisto) from aplicacoesIcons Where appid=@appid";
-				qCmd.Parameters.Add("@appid", SqlDbType.NChar, 6).Value = row["appid"];
-				int default_ = (int)qCmd.ExecuteScalar();
-				if (default_ == 0) {
-					qCmd.CommandText = "insert into AplicacoesIcons (appid,icon) values (@appid,@icon)";
-					qCmd.Parameters.Add("@icon", SqlDbType.Image).Value = row["icon"];
-				} else {
-					qCmd.CommandText = "Update AplicacoesIcons set icon=@icon Where appid=@appid ";
-					qCmd.Parameters.Add("@icon", SqlDbType.Image).Value = row["icon"];
+			try {
+				foreach (DataRow row in lista.Tables[0].Rows) {
+					string appid = row["appid"].ToString();
+					// The count query needs only @appid. @icon is added afterwards, so clearing keeps
+					// a single @icon on the reused command.
+					qCmd.Parameters.Clear();
+					qCmd.CommandText = "Select count(numregisto) from aplicacoesIcons Where appid=@appid";
+					qCmd.Parameters.Add("@appid", SqlDbType.NChar, 6).Value = row["appid"];
+					int default_ = (int)qCmd.ExecuteScalar();
+					if (default_ == 0) {
+						qCmd.CommandText = "insert into AplicacoesIcons (appid,icon) values (@appid,@icon)";
+						qCmd.Parameters.Add("@icon", SqlDbType.Image).Value = row["icon"];
+					} else {
+						qCmd.CommandText = "Update AplicacoesIcons set icon=@icon Where appid=@appid ";
+						qCmd.Parameters.Add("@icon", SqlDbType.Image).Value = row["icon"];
+					}
+					qCmd.ExecuteNonQuery();
 				}
-				qCmd.ExecuteNonQuery();
+			} finally {
+				conn.Close();
+				qCmd.Dispose();
+				conn.Dispose();
 			}
-			conn.Close();
-			conn.Dispose();
 		}
 		/// <summary>
 		/// Returns 0 when the value cannot be parsed. A null value also gives 0, because ToString

@@ -118,6 +118,9 @@ namespace LicencasFENLARIA
             // disk and motherboard path in GetHaspIDFicha.
             cmd.CommandText = "Update configura set ComFichaHASP=1 where ComFichaHASP is null";
             cmd.ExecuteNonQuery();
+            SqlLocalCon.Close();
+            cmd.Dispose();
+            SqlLocalCon.Dispose();
         }
 
         #region Settings
@@ -155,16 +158,18 @@ namespace LicencasFENLARIA
         /// </summary>
         internal static string GetSetting(System.Windows.Forms.Form f, string key, object defaultvalue)
         {
+            System.Data.SqlServerCe.SqlCeConnection SqlLocalCon = null;
+            System.Data.SqlServerCe.SqlCeDataReader dr = null;
             try
             {
                 key = string.Format("{0}/{1}", f.Name, key);
-                System.Data.SqlServerCe.SqlCeConnection SqlLocalCon = new System.Data.SqlServerCe.SqlCeConnection(get_connLocal());
+                SqlLocalCon = new System.Data.SqlServerCe.SqlCeConnection(get_connLocal());
                 SqlLocalCon.Open();
                 System.Data.SqlServerCe.SqlCeCommand cmd = new System.Data.SqlServerCe.SqlCeCommand();
                 cmd.CommandText = "select value from settings where chave=@key";
                 cmd.Connection = SqlLocalCon;
                 cmd.Parameters.Add("@key", System.Data.SqlDbType.NChar, 50).Value = key;
-                System.Data.SqlServerCe.SqlCeDataReader dr = cmd.ExecuteReader();
+                dr = cmd.ExecuteReader();
                 string value = "";
                 if (dr.Read())
                     value = dr["value"].ToString();
@@ -178,6 +183,10 @@ namespace LicencasFENLARIA
             }
             catch
             {
+                if (dr != null)
+                    dr.Close();
+                if (SqlLocalCon != null)
+                    SqlLocalCon.Close();
                 return "0";
             }
         }
@@ -200,12 +209,14 @@ namespace LicencasFENLARIA
 
             if (loaded && ficheiro.Lic.VC.Length > 0)
             {
+                System.Data.SqlServerCe.SqlCeConnection SqlLocalCon = null;
+                System.Data.SqlServerCe.SqlCeTransaction transacao = null;
                 try
                 {
                     Cursor.Current = Cursors.WaitCursor;
-                    System.Data.SqlServerCe.SqlCeConnection SqlLocalCon = new System.Data.SqlServerCe.SqlCeConnection(get_connLocal());
+                    SqlLocalCon = new System.Data.SqlServerCe.SqlCeConnection(get_connLocal());
                     SqlLocalCon.Open();
-                    System.Data.SqlServerCe.SqlCeTransaction transacao = SqlLocalCon.BeginTransaction();
+                    transacao = SqlLocalCon.BeginTransaction();
                     System.Data.SqlServerCe.SqlCeCommand cmd = new System.Data.SqlServerCe.SqlCeCommand();
                     cmd.Connection = SqlLocalCon;
                     cmd.Transaction = transacao;
@@ -228,6 +239,13 @@ namespace LicencasFENLARIA
                 }
                 catch (Exception ex)
                 {
+                    if (transacao != null)
+                        transacao.Rollback();
+                    if (SqlLocalCon != null)
+                    {
+                        SqlLocalCon.Close();
+                        SqlLocalCon.Dispose();
+                    }
                     ret = false;
                     System.Windows.Forms.MessageBox.Show(ex.Message, "Instalar Licença", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
                 }

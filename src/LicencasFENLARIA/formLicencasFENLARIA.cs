@@ -134,9 +134,16 @@ namespace LicencasFENLARIA
                 cmd.Parameters["@ComFichaHASP"].Value = 1;
 
 
-                cmd.ExecuteNonQuery();
-                cn.Close();
-                cn.Dispose();
+                try
+                {
+                    cmd.ExecuteNonQuery();
+                }
+                finally
+                {
+                    cmd.Dispose();
+                    cn.Close();
+                    cn.Dispose();
+                }
 
                 LicencasFENLARIA.MainMod.LoadConfigura();
 
@@ -369,6 +376,10 @@ namespace LicencasFENLARIA
                     if (apl.Postos == apl.PostosOnline & apl.PostosOnline > 0)
                     {
                         nodebase.BackColor = Color.Yellow;
+                    }
+                    else
+                    {
+                        nodebase.BackColor = Color.Empty;
                     }
 
 

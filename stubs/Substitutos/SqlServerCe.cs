@@ -104,6 +104,11 @@ namespace System.Data.SqlServerCe
         {
             Transacao.Commit();
         }
+
+        public void Rollback()
+        {
+            Transacao.Rollback();
+        }
     }
 
     public sealed class SqlCeParameter
