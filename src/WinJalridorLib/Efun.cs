@@ -28,10 +28,16 @@ namespace WinJalridorLib
             FileStream fs;
 
             fs = new System.IO.FileStream(TargetFilename, System.IO.FileMode.Create, System.IO.FileAccess.Write);
-            byte[] MyData = (byte[])blobfield;
-            fs.Write(MyData, 0, MyData.Length);
-            fs.Close();
-            fs.Dispose();
+            try
+            {
+                byte[] MyData = (byte[])blobfield;
+                fs.Write(MyData, 0, MyData.Length);
+            }
+            finally
+            {
+                fs.Close();
+                fs.Dispose();
+            }
         }
 
         public static byte[] FileToBlob(string SourceFilename)
@@ -65,7 +71,7 @@ namespace WinJalridorLib
         {
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             img.Save(ms, System.Drawing.Imaging.ImageFormat.Gif);
-            return ms.GetBuffer(); 
+            return ms.ToArray(); 
         }
 
         public static  byte[] StringToByteArray(string str)
@@ -265,9 +271,9 @@ namespace WinJalridorLib
             System.TimeSpan tmptime = dtft - dtit;   
 
             if (tipo_D_H_M_S == "D") { return tmptime.Days; }
-            if (tipo_D_H_M_S == "H") { return tmptime.Hours; }
-            if (tipo_D_H_M_S == "M") { return tmptime.Minutes; }
-            if (tipo_D_H_M_S == "S") { return tmptime.Seconds; }
+            if (tipo_D_H_M_S == "H") { return (int)tmptime.TotalHours; }
+            if (tipo_D_H_M_S == "M") { return (int)tmptime.TotalMinutes; }
+            if (tipo_D_H_M_S == "S") { return (int)tmptime.TotalSeconds; }
             return 0;           
         }
         

@@ -38,6 +38,8 @@ namespace WinJalridorLib
       }
       catch (Exception ex)
       {
+        conn.Close();
+        conn.Dispose();
         if (!Quiet)
         {
           MessageBox.Show(ex.Message, "Create Database SQL", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -21,15 +21,15 @@ namespace WinJalridorLib
 			try
 			{
 
-				SqlCeEngine engine = new SqlCeEngine(
+				using (SqlCeEngine engine = new SqlCeEngine(
 					string.Format(
 						"Data Source='{0}';",
 						DatabaseFileName
 						)
-					);
-
-				engine.Upgrade();
-				engine.Dispose();
+					))
+				{
+					engine.Upgrade();
+				}
 
 			}
 			catch (Exception)
@@ -43,15 +43,16 @@ namespace WinJalridorLib
 		{
 			try
 			{
-				SqlCeEngine engine = new SqlCeEngine(
+				using (SqlCeEngine engine = new SqlCeEngine(
 					string.Format(
 						"Data Source='{0}';",
 						DatabaseFileName
 						)
-					);
-
-				// Creation fails if the file already exists, and the method then returns false.
-				engine.CreateDatabase();
+					))
+				{
+					// Creation fails if the file already exists, and the method then returns false.
+					engine.CreateDatabase();
+				}
 
 				return true;
 			}

@@ -53,9 +53,9 @@ namespace LicencasFENLARIA.Tests
             Assert.Equal("", Efun.GData("não é data", "DMA", "/"));
 
             Assert.Equal(2, Efun.DateDiff("2026-12-14 10:00:00", "2026-12-16 13:20:30", "D"));
-            Assert.Equal(3, Efun.DateDiff("2026-12-14 10:00:00", "2026-12-16 13:20:30", "H"));
-            Assert.Equal(20, Efun.DateDiff("2026-12-14 10:00:00", "2026-12-16 13:20:30", "M"));
-            Assert.Equal(30, Efun.DateDiff("2026-12-14 10:00:00", "2026-12-16 13:20:30", "S"));
+            Assert.Equal(51, Efun.DateDiff("2026-12-14 10:00:00", "2026-12-16 13:20:30", "H"));
+            Assert.Equal(3080, Efun.DateDiff("2026-12-14 10:00:00", "2026-12-16 13:20:30", "M"));
+            Assert.Equal(184830, Efun.DateDiff("2026-12-14 10:00:00", "2026-12-16 13:20:30", "S"));
         }
 
         [Fact]
