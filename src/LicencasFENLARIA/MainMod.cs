@@ -40,10 +40,10 @@ namespace LicencasFENLARIA
 				SqlCeConnection conn = new SqlCeConnection(get_connLocal());
 				conn.Open();
 				SqlCeCommand qCmd = new SqlCeCommand("Select count(*) as conta from AplicacoesIcons", conn);
-				int default_ = (int)qCmd.ExecuteScalar();
+				int conta = (int)qCmd.ExecuteScalar();
 				// If the table holds even one row, seeding is skipped entirely, so a partly filled
 				// table is never completed here.
-				if (default_ == 0) {
+				if (conta == 0) {
 					byte[] b = Efun.StringToByteArray(ImagensAplicacoesXML());
 					MemoryStream stream = new MemoryStream(b);
 					DataSet Xdt = new DataSet();
@@ -102,14 +102,13 @@ namespace LicencasFENLARIA
 			qCmd.Connection = conn;
 			try {
 				foreach (DataRow row in lista.Tables[0].Rows) {
-					string appid = row["appid"].ToString();
 					// The count query needs only @appid. @icon is added afterwards, so clearing keeps
 					// a single @icon on the reused command.
 					qCmd.Parameters.Clear();
 					qCmd.CommandText = "Select count(numregisto) from aplicacoesIcons Where appid=@appid";
 					qCmd.Parameters.Add("@appid", SqlDbType.NChar, 6).Value = row["appid"];
-					int default_ = (int)qCmd.ExecuteScalar();
-					if (default_ == 0) {
+					int conta = (int)qCmd.ExecuteScalar();
+					if (conta == 0) {
 						qCmd.CommandText = "insert into AplicacoesIcons (appid,icon) values (@appid,@icon)";
 						qCmd.Parameters.Add("@icon", SqlDbType.Image).Value = row["icon"];
 					} else {
