@@ -136,8 +136,8 @@ namespace LicencasMan
 				// query fails, the previous counts are kept.
 				for (int i = 0; i <= this.Aplicacoes.Count - 1; i++)
 				{
-					((Aplicacao)this.Aplicacoes[i]).PostosOnline = 0;
-					((Aplicacao)this.Aplicacoes[i]).machines.Clear();
+					this.Aplicacoes[i].PostosOnline = 0;
+					this.Aplicacoes[i].machines.Clear();
 				}
 
 				while (rs.Read())
@@ -154,9 +154,9 @@ namespace LicencasMan
 						// The comparison ignores case, and only the 6 characters taken from the
 						// name are compared. An Id longer than 6 characters therefore never
 						// matches.
-						if (((Aplicacao)this.Aplicacoes[z]).Id.ToUpper() == appname.ToUpper())
+						if (this.Aplicacoes[z].Id.ToUpper() == appname.ToUpper())
 						{
-							((Aplicacao)this.Aplicacoes[z]).PostosOnline = ((Aplicacao)this.Aplicacoes[z]).PostosOnline + 1;
+							this.Aplicacoes[z].PostosOnline = this.Aplicacoes[z].PostosOnline + 1;
 							MachineLogin ml = new MachineLogin();
 							// Underscores in the name, including trailing padding, become spaces
 							// and are then trimmed.
@@ -177,7 +177,7 @@ namespace LicencasMan
 							// The long date and time formats follow the current culture.
 							ml.logintime = string.Format("{0} às {1}", loginactual.ToLongDateString(), loginactual.ToLongTimeString());
 
-							((Aplicacao)this.Aplicacoes[z]).machines.Add(ml);
+							this.Aplicacoes[z].machines.Add(ml);
 
 							// A row is counted toward the first matching application only.
 							break;

@@ -283,7 +283,7 @@ namespace WinJalridorLib
         cmd.Connection = conn;
         // Returns the first column of the first row. It returns null when there are no rows and
         // DBNull when the value is SQL NULL.
-        return cmd.ExecuteScalar() as object;
+        return cmd.ExecuteScalar();
       }
       catch (Exception ex)
       {
