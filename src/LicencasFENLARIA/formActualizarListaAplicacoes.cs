@@ -190,8 +190,7 @@ namespace LicencasFENLARIA {
                 Efun.MsgBox(e.Error.Message, "Actualizar Lista Aplicações", "error");
                 return;
             }
-            System.Data.DataSet resultado = e.Result;
-            MainMod.ActLista(resultado);
+            MainMod.ActLista(e.Result);
             pgBar.Visible = false;
             DialogResult = DialogResult.OK;
         }

@@ -126,9 +126,7 @@ namespace LicencasFENLARIA
                 cmd.Parameters["@SQLLogin"].Value = fconfig.txtSQLLogin.Text;
                 cmd.Parameters["@SQLPassword"].Value = fconfig.txtSQLPassword.Text;
                 // A checked radioSQL is stored as 0 and anything else as 1.
-                int value = fconfig.radioSQL.Checked ? 0 : 1;
-
-                cmd.Parameters["@SQLWinAuth"].Value = value;
+                cmd.Parameters["@SQLWinAuth"].Value = fconfig.radioSQL.Checked ? 0 : 1;
                 // A checked box is stored as 0 and an unchecked one as 1.
                 cmd.Parameters["@ArrancarAuto"].Value = fconfig.chkArrancarAuto.Checked ? 0 : 1;
                 cmd.Parameters["@ComFichaHASP"].Value = 1;

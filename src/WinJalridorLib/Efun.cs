@@ -77,8 +77,7 @@ namespace WinJalridorLib
         public static  byte[] StringToByteArray(string str)
         {
             System.Text.ASCIIEncoding encoding=new System.Text.ASCIIEncoding();
-            byte[] myByte= encoding.GetBytes(str);
-            return myByte;
+            return encoding.GetBytes(str);
         }
         
         public static  string ByteArrayToString(byte[] bytes)
@@ -149,8 +148,7 @@ namespace WinJalridorLib
             }
             catch
             {
-                tmpretorno = "";
-                return tmpretorno;
+                return "";
             }
 
             m = tmpData.Month;
@@ -296,12 +294,7 @@ namespace WinJalridorLib
 
            WinJalridorLib.formAlert Frm_Alert = new WinJalridorLib.formAlert();
 
-           int tmpVal=0;
-
-           tmpVal = Frm_Alert.Alert(mensagem, titulo, 200, opcoes);
-           
- 
-           return tmpVal;
+           return Frm_Alert.Alert(mensagem, titulo, 200, opcoes);
        }
 
        public static int Alert(string mensagem, string titulo, int width, params string[] opcoes)
@@ -309,13 +302,7 @@ namespace WinJalridorLib
 
            WinJalridorLib.formAlert Frm_Alert = new WinJalridorLib.formAlert();
 
-           int tmpVal = 0;
-
-           tmpVal = Frm_Alert.Alert(mensagem, titulo, width, opcoes);
-
-
-           return tmpVal;
-
+           return Frm_Alert.Alert(mensagem, titulo, width, opcoes);
        }
 
        // Rotina de pseudo Messagebox
