@@ -282,7 +282,7 @@ namespace LicencasFENLARIA
                     // Takes the system drive letter, e.g. "C:\Windows\system32" gives "C".
                     string drive = Environment.SystemDirectory.Substring(0, 1);
 
-                    System.Management .ManagementObject disk = new System.Management .ManagementObject("win32_logicaldisk.deviceid=\"" + drive + ":\"");
+                    System.Management.ManagementObject disk = new System.Management.ManagementObject("win32_logicaldisk.deviceid=\"" + drive + ":\"");
                     disk.Get();
                     string strVolumeSerialNumber = disk["VolumeSerialNumber"].ToString();
 

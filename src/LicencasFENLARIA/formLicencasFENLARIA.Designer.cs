@@ -233,7 +233,7 @@ namespace LicencasFENLARIA
             // 
             this.timerServico.Enabled = true;
             this.timerServico.Interval = 3000;
-            this.timerServico.Tick += new System.EventHandler(this.timer1_Tick);
+            this.timerServico.Tick += new System.EventHandler(this.timerServico_Tick);
             // 
             // timerContagem
             // 

@@ -216,7 +216,7 @@ namespace LicencasFENLARIA
             }
         }
 
-        private void timer1_Tick(object sender, EventArgs e)
+        private void timerServico_Tick(object sender, EventArgs e)
         {
             CheckStatus();
         }
@@ -387,11 +387,11 @@ namespace LicencasFENLARIA
                     for (int pos1 = 0; pos1 <= licfile.Lic.Aplicacoes[pos].machines.Count - 1; pos1++)
                     {
                         LicencasMan.MachineLogin mac = licfile.Lic.Aplicacoes[pos].machines[pos1];
-                        var maclogictext = string.Format("{0} | {1}", mac.logintime, mac.machinename);
-                        var maclogicNodeName = string.Format("{0}{1}", nodebase.Name, mac.machinename);
+                        var maclogintext = string.Format("{0} | {1}", mac.logintime, mac.machinename);
+                        var macloginNodeName = string.Format("{0}{1}", nodebase.Name, mac.machinename);
 
 
-                        nodebase.Nodes.Add(maclogicNodeName, maclogictext, "POSTO");
+                        nodebase.Nodes.Add(macloginNodeName, maclogintext, "POSTO");
                     }
 
                     nodebase.ExpandAll();

@@ -462,11 +462,11 @@ namespace WinJalridorLib
             //variavel de retorno do tipo image    
             System.Drawing.Image _img;
             //objeto para tratar stream de memoria    
-            System.IO.MemoryStream _tmpMemoryStram = new System.IO.MemoryStream(SQLField, 0, SQLField.Length);
+            System.IO.MemoryStream _tmpMemoryStream = new System.IO.MemoryStream(SQLField, 0, SQLField.Length);
             //escreve na stream                       
-            _tmpMemoryStram.Write(SQLField, 0, SQLField.Length);
+            _tmpMemoryStream.Write(SQLField, 0, SQLField.Length);
             //cria objeto image a partir da stream
-            _img = System.Drawing.Image.FromStream(_tmpMemoryStram, true);
+            _img = System.Drawing.Image.FromStream(_tmpMemoryStream, true);
             //retorna o objeto             
             return _img;
         }

@@ -100,19 +100,19 @@ namespace LicencasFENLARIA.Tests
                 ToolStripMenuItem parar = Ajuda.Campo<ToolStripMenuItem>(f, "pararToolStripMenuItem");
 
                 Ajuda.Chama(f, "butStartStop_Click");
-                Ajuda.Chama(f, "timer1_Tick");
+                Ajuda.Chama(f, "timerServico_Tick");
                 Assert.Equal("&Parar", botao.Text);
                 Assert.False(iniciar.Enabled);
                 Assert.True(parar.Enabled);
 
                 Ajuda.Chama(f, "butStartStop_Click");
-                Ajuda.Chama(f, "timer1_Tick");
+                Ajuda.Chama(f, "timerServico_Tick");
                 Assert.Equal("&Iniciar", botao.Text);
                 Assert.True(iniciar.Enabled);
                 Assert.False(parar.Enabled);
 
                 iniciar.PerformClick();
-                Ajuda.Chama(f, "timer1_Tick");
+                Ajuda.Chama(f, "timerServico_Tick");
                 Assert.Equal("&Parar", botao.Text);
 
                 // Starting a running service fails, and the message says so.
@@ -122,7 +122,7 @@ namespace LicencasFENLARIA.Tests
                 Assert.Equal("Service Start", titulo);
 
                 parar.PerformClick();
-                Ajuda.Chama(f, "timer1_Tick");
+                Ajuda.Chama(f, "timerServico_Tick");
                 Assert.Equal("&Iniciar", botao.Text);
             }
         }
